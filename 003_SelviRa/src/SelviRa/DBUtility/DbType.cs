@@ -1,0 +1,9 @@
+namespace SelviRa.DBUtility
+{
+    public enum DbType
+    {
+        Mssql,
+        Oracle,
+        Class,
+    }
+}
