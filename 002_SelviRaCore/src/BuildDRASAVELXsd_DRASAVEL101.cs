@@ -31,7 +31,7 @@ namespace SelviRa.Core
 
         private string GetHead_CMM4000Info()
         {
-            DataTable dt = ColumnSchemaReader.GetCloumnList("CMM1000Info");
+            DataTable dt = Persistence.GetCloumnList("CMM1000Info");
             StringBuilder newEntityText = new StringBuilder();
             newEntityText.Append(this.BuildColumnElements(dt));
             string text = newEntityText.ToString();
@@ -55,7 +55,7 @@ namespace SelviRa.Core
 
         private string GetResult_HeadInfo()
         {
-            DataTable dt = ColumnSchemaReader.GetCloumnList("CMM1080Head");
+            DataTable dt = Persistence.GetCloumnList("CMM1080Head");
             StringBuilder newEntityText = new StringBuilder();
             newEntityText.Append(this.BuildColumnElements(dt));
             string text = newEntityText.ToString();
@@ -80,7 +80,7 @@ namespace SelviRa.Core
 
         private string GetResultList_InnerInfo()
         {
-            DataTable dt = ColumnSchemaReader.GetCloumnList("CMM1080List");
+            DataTable dt = Persistence.GetCloumnList("CMM1080List");
             StringBuilder newEntityText = new StringBuilder();
             newEntityText.Append(this.BuildColumnElements(dt));
             string text = newEntityText.ToString();
@@ -105,7 +105,7 @@ namespace SelviRa.Core
 
         private string GetInput_SearchInfo()
         {
-            DataTable dt = ColumnSchemaReader.GetCloumnList("CMM1080Search");
+            DataTable dt = Persistence.GetCloumnList("CMM1080Search");
             StringBuilder newEntityText = new StringBuilder();
             newEntityText.Append(this.BuildColumnElements(dt));
             string text = newEntityText.ToString();

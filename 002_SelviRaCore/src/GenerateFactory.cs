@@ -32,9 +32,9 @@ namespace SelviRa.Core
         {
             GenerateProcedure g = null;
             string dbType = dt.ToString();
-            if (dbType == "")
+            if (dbType == DbType.Mssql.ToString())
                 g = new GenerateProcedureMssql(database);
-            else if (dbType == "")
+            else if (dbType == DbType.Oracle.ToString())
                 g = new GenerateProcedureOracle(database);
             return g;
         }
@@ -46,9 +46,9 @@ namespace SelviRa.Core
         {
             ITypeConvert typeConvert = null;
             string dbType = DBEntity.CurrentDbType;
-            if (dbType == "")
+            if (dbType == DbType.Mssql.ToString())
                 typeConvert = new TypeConvertMssql();
-            else if (dbType == "")
+            else if (dbType == DbType.Oracle.ToString())
                 typeConvert = new TypeConvertOracle();
 
             return typeConvert;
@@ -61,9 +61,9 @@ namespace SelviRa.Core
         {
             ITypeConvert typeConvert = null;
             string dbType = DBEntity.CurrentDbType;
-            if (dbType == "")
+            if (dbType == DbType.Mssql.ToString())
                 typeConvert = new TypeConvertMssqlToCSharp();
-            else if (dbType == "")
+            else if (dbType == DbType.Oracle.ToString())
                 typeConvert = new TypeConvertOracleToCSharp();
 
             return typeConvert;
