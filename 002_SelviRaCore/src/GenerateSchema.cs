@@ -60,8 +60,8 @@ namespace SelviRa.Core
         private XmlNamespaceManager CreateNamespaceManager()
         {
             XmlNamespaceManager manager = GenerateFactory.Instance.CreateXmlNamespaceManager();
-            manager.AddNamespace("xs", "");
-            manager.AddNamespace("b", "");
+            manager.AddNamespace("xs", NameSpace1);
+            manager.AddNamespace("b", NameSpace2);
             manager.AddNamespace(string.Empty, NameSpace);
 
             return manager;
@@ -127,8 +127,8 @@ namespace SelviRa.Core
                     //构建子节点
                     foreach (DataRow row in cloumns.Rows)
                     {
-                        string dataType = m_typeConvert.Convert(row["xtype"].ToString());
-                        XmlSchemaElement childElement = CreateSchemaElement(row["name"].ToString(), new XmlQualifiedName(dataType, ""), "1", "");
+                        string dataType = m_typeConvert.Convert(row["COLUMN_TYPE"].ToString());
+                        XmlSchemaElement childElement = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, ""), "1", "");
                         sequence.Items.Add(childElement);
                     }
                     complexType.Particle = sequence;
@@ -171,8 +171,8 @@ namespace SelviRa.Core
                 //构建子节点
                 foreach (DataRow row in cloumns.Rows)
                 {
-                    string dataType = m_typeConvert.Convert(row["xtype"].ToString());
-                    XmlSchemaElement element = CreateSchemaElement(row["name"].ToString(), new XmlQualifiedName(dataType, ""), "1", "");
+                    string dataType = m_typeConvert.Convert(row["COLUMN_TYPE"].ToString());
+                    XmlSchemaElement element = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, ""), "1", "");
                     childSequence.Items.Add(element);
                 }
                 childComplexType.Particle = childSequence;

@@ -49,7 +49,7 @@ namespace SelviRa.Core
             {
                 TreeNode node = new TreeNode();
                 node.Tag = row;
-                node.Text = row["cdatabase_name"].ToString();
+                node.Text = row["database_name"].ToString();
                 m_tvw.Nodes.Add(node);
             }
 
@@ -68,15 +68,15 @@ namespace SelviRa.Core
 
                 if (nodeLevel.Length == 1)
                 {
-                    node.Text = row["name"].ToString();
-                    node.ToolTipText = row["name"].ToString();
+                    node.Text = row["TABLE_NAME"].ToString();
+                    node.ToolTipText = row["TABLE_NAME"].ToString();
                     node.ImageIndex = 1;
                     node.SelectedImageIndex = 1;
                 }
                 else
                 {
-                    node.Text = row["name"].ToString();
-                    string toolTipText = row["xtype"].ToString() + "：" + row["name"].ToString();
+                    node.Text = row["COLUMN_NAME"].ToString();
+                    string toolTipText = row["COLUMN_TYPE"].ToString() + "：" + row["COLUMN_NAME"].ToString();
                     node.ToolTipText = toolTipText;
                     node.ImageIndex = 2;
                     node.SelectedImageIndex = 2;
@@ -143,8 +143,8 @@ namespace SelviRa.Core
             {
                 TreeNode node = new TreeNode();
                 node.Tag = row;
-                node.Text = row["name"].ToString();
-                node.ToolTipText = row["name"].ToString();
+                node.Text = row["TABLE_NAME"].ToString();
+                node.ToolTipText = row["TABLE_NAME"].ToString();
                 node.ImageIndex = 1;
                 node.SelectedImageIndex = 1;
                 pNode.Nodes.Add(node);
