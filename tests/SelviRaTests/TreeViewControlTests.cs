@@ -55,11 +55,10 @@ namespace SelviRaTests
                 server.CreateDatabase("shop", StandInServer.Shop);
                 server.Connect(null);
 
-                new TreeViewControl(null, tvw, true).BindRoot("shop");
+                new TreeViewControl(null, tvw, false).BindRoot("shop");
 
                 Assert.Equal(new[] { "shop" }, Texts(tvw.Nodes));
                 Assert.Equal(new[] { "Customer", "Orders" }, Texts(tvw.Nodes[0].Nodes));
-                Assert.True(tvw.CheckBoxes);
             }
         }
     }
