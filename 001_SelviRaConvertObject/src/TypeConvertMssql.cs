@@ -15,7 +15,7 @@ namespace SelviRa.ConvertObject
         public TypeConvertMssql()
         {
             dicType = new Dictionary<string, string>();
-            dicType.Add("datetimeoffset", "DateTime");
+            dicType.Add("datetimeoffset", "DateTimeOffset");
             dicType.Add("timestamp", "byte[]");
             dicType.Add("tinyint", "byte");
             dicType.Add("xml", "string");
@@ -26,6 +26,7 @@ namespace SelviRa.ConvertObject
             dicType.Add("float", "double");
             dicType.Add("image", "byte[]");
             dicType.Add("money", "decimal");
+            dicType.Add("smallmoney", "decimal");
             dicType.Add("numeric", "decimal");
             dicType.Add("real", "float");
             dicType.Add("bit", "bool");
@@ -49,7 +50,7 @@ namespace SelviRa.ConvertObject
             dicType.Add("datetime2", "DateTime");
             dicType.Add("datetime", "DateTime");
             dicType.Add("smalldatetime", "DateTime");
-            dicType.Add("time", "DateTime");
+            dicType.Add("time", "TimeSpan");
         }
         /// <summary>
         /// 返回C#类型

@@ -22,7 +22,7 @@ namespace SelviRa.ConvertObject
             dicType.Add("date", "DateTime");
             dicType.Add("datetime", "DateTime");
             dicType.Add("datetime2", "DateTime");
-            dicType.Add("datetimeoffset", "DateTime");
+            dicType.Add("datetimeoffset", "DateTimeOffset");
             dicType.Add("decimal", "decimal");
             dicType.Add("float", "double");
             dicType.Add("image", "byte[]");
@@ -36,9 +36,10 @@ namespace SelviRa.ConvertObject
             dicType.Add("real", "float");
             dicType.Add("smalldatetime", "DateTime");
             dicType.Add("smallint", "short");
+            dicType.Add("smallmoney", "decimal");
             dicType.Add("sql_variant", "object");
             dicType.Add("text", "string");
-            dicType.Add("time", "DateTime");
+            dicType.Add("time", "TimeSpan");
             dicType.Add("timestamp", "byte[]");
             dicType.Add("tinyint", "byte");
             dicType.Add("uniqueidentifier", "Guid");

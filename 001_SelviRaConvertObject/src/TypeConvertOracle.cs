@@ -21,7 +21,7 @@ namespace SelviRa.ConvertObject
           dicType.Add( "NUMBER","decimal" );
           dicType.Add( "NCLOB","string" );
           dicType.Add( "NVARCHAR2","string" );
-          dicType.Add( "RAW","string" );
+          dicType.Add( "RAW","byte[]" );
           dicType.Add( "TIMESTAMP","DateTime" );
           dicType.Add( "VARCHAR2","string" );
       }

@@ -20,7 +20,7 @@ namespace SelviRa.ConvertObject
           dicType.Add("FLOAT", "decimal");
           dicType.Add("INTERVAL_DAY_TO_SECOND", "object");
           dicType.Add("INTERVAL_YEAR_TO_MONTH", "object");
-          dicType.Add("LONG", "long");
+          dicType.Add("LONG", "string");
           dicType.Add("NCHAR", "string");
           dicType.Add("NCLOB", "string");
           dicType.Add("NVARCHAR2", "string");

@@ -45,7 +45,7 @@ namespace SelviRa.Core
             foreach (DataRow row in dt.Rows)
             {
                 string dataType = typeConvert.Convert(row["COLUMN_TYPE"].ToString());
-                sb.Append(string.Format("              <xs:element name=\"{0}\" type=\"{1}\" />\n", row["COLUMN_NAME"], dataType));
+                sb.Append(string.Format("              <xs:element name=\"{0}\" type=\"xs:{1}\" />\n", row["COLUMN_NAME"], dataType));
             }
             return sb.ToString();
         }

@@ -128,7 +128,7 @@ namespace SelviRa.Core
                     foreach (DataRow row in cloumns.Rows)
                     {
                         string dataType = m_typeConvert.Convert(row["COLUMN_TYPE"].ToString());
-                        XmlSchemaElement childElement = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, ""), "1", "");
+                        XmlSchemaElement childElement = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, NameSpace1), "1", "");
                         sequence.Items.Add(childElement);
                     }
                     complexType.Particle = sequence;
@@ -140,10 +140,11 @@ namespace SelviRa.Core
             }
 
             //输出Schema
-            XmlWriter writer = XmlWriter.Create(m_filePath);
-            schema.Write(writer, manager);
-            writer.Flush();
-            writer.Close();
+            using (XmlWriter writer = XmlWriter.Create(m_filePath))
+            {
+                schema.Write(writer, manager);
+                writer.Flush();
+            }
         }
 
         private void AddChildNode(TreeNode node, XmlSchemaSequence sequence)
@@ -172,7 +173,7 @@ namespace SelviRa.Core
                 foreach (DataRow row in cloumns.Rows)
                 {
                     string dataType = m_typeConvert.Convert(row["COLUMN_TYPE"].ToString());
-                    XmlSchemaElement element = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, ""), "1", "");
+                    XmlSchemaElement element = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, NameSpace1), "1", "");
                     childSequence.Items.Add(element);
                 }
                 childComplexType.Particle = childSequence;

@@ -24,7 +24,7 @@ namespace SelviRa.Core
         public TreeViewControl(DBPersistent dbPersistent, TreeView tvw, bool checkBoxes)
         {
             m_checkBoxes = checkBoxes;
-            m_dbPersistent = DBFactory.Instance.GetPersistent();
+            m_dbPersistent = dbPersistent ?? DBFactory.Instance.GetPersistent();
 
             m_tvw = tvw;
             m_tvw.CheckBoxes = checkBoxes;
@@ -97,6 +97,7 @@ namespace SelviRa.Core
         {
             DataRow dr = (DataRow)node.Tag;
             DataTable childTable;
+            node.Nodes.Clear();
             string[] nodeLevel = CuttingString.Instance.CuttingStr(node.FullPath, '\\');
             if (nodeLevel.Length == 1)
             {

@@ -22,6 +22,10 @@ namespace SelviRaTests
             DBUtiity.Instance.Initialize();
             Assert.Equal("Data Source=srv;user id=sa;password=pw;", DBEntity.ConnectionString);
             Assert.Equal("System.Data.OracleClient", DBEntity.ProviderName);
+
+            DBEntity.CurrentDbType = DbType.Class.ToString();
+            DBUtiity.Instance.Initialize();
+            Assert.Equal("", DBEntity.ConnectionString);
         }
     }
 }

@@ -33,9 +33,9 @@ namespace SelviRaTests
 
                 XElement root = XDocument.Load(file).Root.Element(Xs + "element");
                 Assert.Equal("CustomerRoot", root.Attribute("name").Value);
-                Assert.Equal(new[] { "Id:Int32", "Name:string", "Joined:DateTime", "Balance:decimal", "Orders:" }, Elements(root));
+                Assert.Equal(new[] { "Id:xs:Int32", "Name:xs:string", "Joined:xs:DateTime", "Balance:xs:decimal", "Orders:" }, Elements(root));
                 XElement orders = root.Descendants(Xs + "element").Single(e => e.Attribute("name").Value == "Orders");
-                Assert.Equal(new[] { "OrderId:Int32", "CustomerId:Int32", "Amount:decimal" }, Elements(orders));
+                Assert.Equal(new[] { "OrderId:xs:Int32", "CustomerId:xs:Int32", "Amount:xs:decimal" }, Elements(orders));
             }
         }
 
@@ -53,8 +53,8 @@ namespace SelviRaTests
 
                 Assert.Equal("DRASAVEL003", schema.Attribute("id").Value);
                 XElement[] records = schema.Descendants(Xs + "all").ToArray();
-                Assert.Equal("RECORD_ID:Int32 SENDER:string", string.Join(" ", records[0].Elements().Select(e => e.Attribute("name").Value + ":" + e.Attribute("type").Value)));
-                Assert.Equal("SG_ID:Int32 WEIGHT:decimal", string.Join(" ", records[1].Elements().Select(e => e.Attribute("name").Value + ":" + e.Attribute("type").Value)));
+                Assert.Equal("RECORD_ID:xs:Int32 SENDER:xs:string", string.Join(" ", records[0].Elements().Select(e => e.Attribute("name").Value + ":" + e.Attribute("type").Value)));
+                Assert.Equal("SG_ID:xs:Int32 WEIGHT:xs:decimal", string.Join(" ", records[1].Elements().Select(e => e.Attribute("name").Value + ":" + e.Attribute("type").Value)));
             }
         }
 

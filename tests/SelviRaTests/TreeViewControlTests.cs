@@ -38,6 +38,8 @@ namespace SelviRaTests
                 TreeNode shop = tvw.Nodes[1];
                 tvw.DoubleClickNode(shop);
                 Assert.Equal(new[] { "Customer", "Orders" }, Texts(shop.Nodes));
+                tvw.DoubleClickNode(shop);
+                Assert.Equal(new[] { "Customer", "Orders" }, Texts(shop.Nodes));
 
                 TreeNode customer = shop.Nodes[0];
                 tvw.DoubleClickNode(customer);

@@ -15,6 +15,8 @@ namespace SelviRaTests
             DBEntity.CurrentDbType = DbType.Mssql.ToString();
             Assert.Equal("Int32", GenerateFactory.Instance.MakeTypeConvert().Convert("int"));
             Assert.Equal("decimal", GenerateFactory.Instance.MakeTypeConvertToCSharp().Convert("money"));
+            Assert.Equal("TimeSpan", GenerateFactory.Instance.MakeTypeConvertToCSharp().Convert("time"));
+            Assert.Equal("DateTimeOffset", GenerateFactory.Instance.MakeTypeConvertToCSharp().Convert("datetimeoffset"));
         }
 
         [Fact]
@@ -22,7 +24,7 @@ namespace SelviRaTests
         {
             DBEntity.CurrentDbType = DbType.Oracle.ToString();
             Assert.Equal("string", GenerateFactory.Instance.MakeTypeConvert().Convert("VARCHAR2"));
-            Assert.Equal("long", GenerateFactory.Instance.MakeTypeConvertToCSharp().Convert("LONG"));
+            Assert.Equal("string", GenerateFactory.Instance.MakeTypeConvertToCSharp().Convert("LONG"));
         }
 
         [Fact]

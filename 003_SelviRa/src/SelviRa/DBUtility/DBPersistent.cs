@@ -85,16 +85,17 @@ namespace SelviRa.DBUtility {
                     conn.Open();
                     // Fill opens and closes the connection itself only when it is closed; since it
                     // is already open here, it stays open until the using block disposes it.
-                    DbDataAdapter da = ProviderFactoryResolver.Instance.CreateDbProviderFactory(ProviderName).CreateDataAdapter();
-                    DbCommand cmd = conn.CreateCommand();
-                    cmd.CommandText = sql;
-                    da.SelectCommand = cmd;
-                    DataSet ds = new DataSet();
-                    da.Fill(ds);
-                    conn.Close();
-                    // ds.Tables[0] throws when the statement returns no result set; the catch
-                    // below then turns that into null, as it does for any open or query failure.
-                    return ds.Tables[0];
+                    using ( DbDataAdapter da = ProviderFactoryResolver.Instance.CreateDbProviderFactory(ProviderName).CreateDataAdapter() )
+                    using ( DbCommand cmd = conn.CreateCommand() ) {
+                        cmd.CommandText = sql;
+                        da.SelectCommand = cmd;
+                        DataSet ds = new DataSet();
+                        da.Fill(ds);
+                        conn.Close();
+                        // ds.Tables[0] throws when the statement returns no result set; the catch
+                        // below then turns that into null, as it does for any open or query failure.
+                        return ds.Tables[0];
+                    }
                 }
             } catch ( Exception e ) {
                 LogHelper.WriteLog(e.Message);

@@ -10,7 +10,7 @@ namespace SelviRa.DBUtility
 
         public void Initialize()
         {
-            StringBuilder stb = null;
+            StringBuilder stb = new StringBuilder();
             switch (DBEntity.CurrentDbType)
             {
                 case "Mssql":
