@@ -51,9 +51,9 @@ namespace SelviRa.ConvertObject
         /// <summary>
         /// 返回C#类型
         /// </summary>
-        public string Convert(string propertyType)
+        public string Convert(string dataType)
         {
-            return dicType[propertyType];
+            return dicType[dataType];
         }
     }
 }

@@ -20,7 +20,7 @@ namespace SelviRa.Core
             strCode.Append("\r\n");
             strCode.Append("\t\t\t<xs:complexType name=\"COMM\">\r\n");
             strCode.Append("\t\t\t<xs:sequence>\r\n"); 
-            strCode.Append(this.GetHead_CMM4000Info());
+            strCode.Append(this.GetHead_CMM1000Info());
             strCode.Append("\t\t\t</xs:sequence>\r\n");
             strCode.Append("\t\t\t</xs:complexType>\r\n");
             strCode.Append("\r\n");
@@ -29,7 +29,7 @@ namespace SelviRa.Core
 
         }
 
-        private string GetHead_CMM4000Info()
+        private string GetHead_CMM1000Info()
         {
             DataTable dt = Persistence.GetCloumnList("CMM1000Info");
             StringBuilder newEntityText = new StringBuilder();

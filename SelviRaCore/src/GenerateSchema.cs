@@ -12,8 +12,8 @@ namespace SelviRa.Core
     /// </summary>
     public class GenerateSchema : GenerateObject
     {
-        private const string NameSpace1 = "http://www.w3.org/2001/XMLSchema";
-        private const string NameSpace2 = "http://schemas.microsoft.com/BizTalk/2003";
+        private const string XmlSchemaNamespace = "http://www.w3.org/2001/XMLSchema";
+        private const string BizTalkNamespace = "http://schemas.microsoft.com/BizTalk/2003";
         private ITypeConvert m_typeConvert;
         private TreeView m_tvw;
         private string m_filePath;
@@ -60,8 +60,8 @@ namespace SelviRa.Core
         private XmlNamespaceManager CreateNamespaceManager()
         {
             XmlNamespaceManager manager = GenerateFactory.Instance.CreateXmlNamespaceManager();
-            manager.AddNamespace("xs", NameSpace1);
-            manager.AddNamespace("b", NameSpace2);
+            manager.AddNamespace("xs", XmlSchemaNamespace);
+            manager.AddNamespace("b", BizTalkNamespace);
             manager.AddNamespace(string.Empty, NameSpace);
 
             return manager;
@@ -117,18 +117,18 @@ namespace SelviRa.Core
                     XmlSchemaSequence sequence = GenerateFactory.Instance.CreateXmlSchemaSequence();
 
                     //获取节点下的Module
-                    DataTable cloumns = Persistence.GetCloumnList(node.Text.Trim());
-                    if (cloumns == null
-                        || cloumns.Rows.Count <= 0)
+                    DataTable columns = Persistence.GetCloumnList(node.Text.Trim());
+                    if (columns == null
+                        || columns.Rows.Count <= 0)
                     {
                         continue;
                     }
 
                     //构建子节点
-                    foreach (DataRow row in cloumns.Rows)
+                    foreach (DataRow row in columns.Rows)
                     {
                         string dataType = m_typeConvert.Convert(row["COLUMN_TYPE"].ToString());
-                        XmlSchemaElement childElement = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, NameSpace1), "1", "");
+                        XmlSchemaElement childElement = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, XmlSchemaNamespace), "1", "");
                         sequence.Items.Add(childElement);
                     }
                     complexType.Particle = sequence;
@@ -157,9 +157,9 @@ namespace SelviRa.Core
 
             foreach (TreeNode child in node.Nodes)
             {
-                DataTable cloumns = Persistence.GetCloumnList(child.Text.Trim());
-                if (cloumns == null
-                    || cloumns.Rows.Count <= 0)
+                DataTable columns = Persistence.GetCloumnList(child.Text.Trim());
+                if (columns == null
+                    || columns.Rows.Count <= 0)
                 {
                     continue;
                 }
@@ -170,10 +170,10 @@ namespace SelviRa.Core
                 XmlSchemaComplexType childComplexType = GenerateFactory.Instance.CreateXmlSchemaComplexType();
                 XmlSchemaSequence childSequence = GenerateFactory.Instance.CreateXmlSchemaSequence();
                 //构建子节点
-                foreach (DataRow row in cloumns.Rows)
+                foreach (DataRow row in columns.Rows)
                 {
                     string dataType = m_typeConvert.Convert(row["COLUMN_TYPE"].ToString());
-                    XmlSchemaElement element = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, NameSpace1), "1", "");
+                    XmlSchemaElement element = CreateSchemaElement(row["COLUMN_NAME"].ToString(), new XmlQualifiedName(dataType, XmlSchemaNamespace), "1", "");
                     childSequence.Items.Add(element);
                 }
                 childComplexType.Particle = childSequence;

@@ -85,7 +85,7 @@ namespace SelviRa.Core
             }
         }
 
-        private void TreeView_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs ex)
+        private void TreeView_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             TreeView tvw = (TreeView)sender;
             TreeNode pNode = tvw.SelectedNode;
@@ -115,12 +115,12 @@ namespace SelviRa.Core
         /// <summary>
         /// 加载树状结构
         /// </summary>
-        public void BindRoot(string cnnStr)
+        public void BindRoot(string dbname)
         {
             DataTable initDt = new DataTable();
             initDt.Columns.Add("name", typeof(string));
             DataRow initDr = initDt.NewRow();
-            initDr["name"] = cnnStr;
+            initDr["name"] = dbname;
             initDt.Rows.Add(initDr);
 
             TreeNode pNode = null;
@@ -134,7 +134,7 @@ namespace SelviRa.Core
             }
 
             //BindChild
-            DataTable childTable = m_dbPersistent.GetTableList(cnnStr);
+            DataTable childTable = m_dbPersistent.GetTableList(dbname);
             AddChildNode(pNode, childTable);
         }
 

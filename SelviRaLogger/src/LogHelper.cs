@@ -28,7 +28,7 @@ namespace SelviRa.Logger
             StreamWriter sw = new StreamWriter(fileName, true);
             try
             {
-                sw.WriteLine(strcode(""/*错误*/, strErrorMsg));
+                sw.WriteLine(BuildMessage(""/*错误*/, strErrorMsg));
                 sw.Close();
                 sw.Dispose();
             }
@@ -44,19 +44,19 @@ namespace SelviRa.Logger
         /// <summary>
         /// 生成错误日志信息
         /// </summary>
-        /// <param name="str1">错误</param>
-        /// <param name="str2">错误信息</param>
+        /// <param name="title">错误</param>
+        /// <param name="message">错误信息</param>
         /// <returns></returns>
-        private static string strcode(string str1, string str2)
+        private static string BuildMessage(string title, string message)
         {
             string separator = "";
 
-            string strcode = "";
-            strcode += str1 + separator;
-            strcode += DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + separator;
-            strcode += str2 + separator;
-            strcode += "";
-            return strcode;
+            string text = "";
+            text += title + separator;
+            text += DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + separator;
+            text += message + separator;
+            text += "";
+            return text;
         }
     }
 }

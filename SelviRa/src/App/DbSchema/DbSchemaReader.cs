@@ -25,10 +25,10 @@ namespace App.DbSchema
                 {
                     con.ConnectionString = ConnectionString;
                     con.Open();
-                    DataTable DataTable = con.GetSchema("Databases");
-                    DataTable.Columns.Remove("CATALOG_NAME");
-                    DataTable.Columns.Remove("DESCRIPTION");
-                    return DataTable;
+                    DataTable dt = con.GetSchema("Databases");
+                    dt.Columns.Remove("CATALOG_NAME");
+                    dt.Columns.Remove("DESCRIPTION");
+                    return dt;
                 }
                 finally
                 {
