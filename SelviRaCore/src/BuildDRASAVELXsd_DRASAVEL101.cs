@@ -32,10 +32,7 @@ namespace SelviRa.Core
         private string GetHead_CMM1000Info()
         {
             DataTable dt = Persistence.GetCloumnList("CMM1000Info");
-            StringBuilder newEntityText = new StringBuilder();
-            newEntityText.Append(this.BuildColumnElements(dt));
-            string text = newEntityText.ToString();
-            return text;
+            return this.BuildColumnElements(dt);
         }
 
         private string GetResult()
@@ -56,10 +53,7 @@ namespace SelviRa.Core
         private string GetResult_HeadInfo()
         {
             DataTable dt = Persistence.GetCloumnList("CMM1080Head");
-            StringBuilder newEntityText = new StringBuilder();
-            newEntityText.Append(this.BuildColumnElements(dt));
-            string text = newEntityText.ToString();
-            return text;
+            return this.BuildColumnElements(dt);
         }
 
 
@@ -81,10 +75,7 @@ namespace SelviRa.Core
         private string GetResultList_InnerInfo()
         {
             DataTable dt = Persistence.GetCloumnList("CMM1080List");
-            StringBuilder newEntityText = new StringBuilder();
-            newEntityText.Append(this.BuildColumnElements(dt));
-            string text = newEntityText.ToString();
-            return text;
+            return this.BuildColumnElements(dt);
         }
 
 
@@ -106,10 +97,7 @@ namespace SelviRa.Core
         private string GetInput_SearchInfo()
         {
             DataTable dt = Persistence.GetCloumnList("CMM1080Search");
-            StringBuilder newEntityText = new StringBuilder();
-            newEntityText.Append(this.BuildColumnElements(dt));
-            string text = newEntityText.ToString();
-            return text;
+            return this.BuildColumnElements(dt);
         }
 
         protected override string BuildSchemaBody()

@@ -28,18 +28,13 @@ namespace SelviRa.Core
             sb.Append("          </xs:complexType>\n");
             sb.Append("        </xs:element>\n");
 
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
 
         private string BuildEXTERNAL_RECORD()
         {
             DataTable dt = Persistence.GetCloumnList("EXTERNAL_RECORD");
-            StringBuilder sb = new StringBuilder();
-            sb.Append(BuildColumnElements(dt));
-            string result = sb.ToString();
-            return result;
+            return BuildColumnElements(dt);
         }
 
         protected override string BuildSchemaBody()
@@ -52,8 +47,7 @@ namespace SelviRa.Core
             sb.Append("      </xs:sequence>\n");
             sb.Append("    </xs:complexType>\n");
             sb.Append("  </xs:element>\n");
-            string result = sb.ToString();
-            return result;
+            return sb.ToString();
         }
     }
 }

@@ -28,17 +28,12 @@ namespace SelviRa.Core
             sb.Append("          </xs:complexType>\n");
             sb.Append("        </xs:element>\n");
 
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
         private string BuildEXTERNAL_RECORD()
         {
             DataTable dt = Persistence.GetCloumnList("EXTERNAL_RECORD");
-            StringBuilder sb = new StringBuilder();
-            sb.Append(BuildColumnElements(dt));
-            string result = sb.ToString();
-            return result;
+            return BuildColumnElements(dt);
         }
 
         private string BuildXsdEXCHANGE_CDN_CNSG()
@@ -53,17 +48,12 @@ namespace SelviRa.Core
             sb.Append("          </xs:complexType>\n");
             sb.Append("        </xs:element>\n");
 
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
         private string BuildEXCHANGE_CDN_CNSG()
         {
             DataTable dt = Persistence.GetCloumnList("EXCHANGE_CDN_CNSG");
-            StringBuilder sb = new StringBuilder();
-            sb.Append(BuildColumnElements(dt));
-            string result = sb.ToString();
-            return result;
+            return BuildColumnElements(dt);
         }
 
         private string BuildXsdEXCHANGE_CDN_GDS()
@@ -78,17 +68,12 @@ namespace SelviRa.Core
             sb.Append("          </xs:complexType>\n");
             sb.Append("        </xs:element>\n");
 
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
         private string BuildEXCHANGE_CDN_GDS()
         {
             DataTable dt = Persistence.GetCloumnList("EXCHANGE_CDN_GDS");
-            StringBuilder sb = new StringBuilder();
-            sb.Append(BuildColumnElements(dt));
-            string result = sb.ToString();
-            return result;
+            return BuildColumnElements(dt);
         }
         private string BuildXsdEXCHANGE_CDN_CNTR()
         {
@@ -102,17 +87,12 @@ namespace SelviRa.Core
             sb.Append("          </xs:complexType>\n");
             sb.Append("        </xs:element>\n");
 
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
         private string BuildEXCHANGE_CDN_CNTR()
         {
             DataTable dt = Persistence.GetCloumnList("EXCHANGE_CDN_CNTR");
-            StringBuilder sb = new StringBuilder();
-            sb.Append(BuildColumnElements(dt));
-            string result = sb.ToString();
-            return result;
+            return BuildColumnElements(dt);
         }
         protected override string BuildSchemaBody()
         {
@@ -127,8 +107,7 @@ namespace SelviRa.Core
             sb.Append("      </xs:sequence>\n");
             sb.Append("    </xs:complexType>\n");
             sb.Append("  </xs:element>\n");
-            string result = sb.ToString();
-            return result;
+            return sb.ToString();
         }
     }
 }

@@ -76,8 +76,7 @@ namespace SelviRa.Core
                 else
                 {
                     node.Text = row["COLUMN_NAME"].ToString();
-                    string toolTipText = row["COLUMN_TYPE"].ToString() + "：" + row["COLUMN_NAME"].ToString();
-                    node.ToolTipText = toolTipText;
+                    node.ToolTipText = row["COLUMN_TYPE"].ToString() + "：" + row["COLUMN_NAME"].ToString();
                     node.ImageIndex = 2;
                     node.SelectedImageIndex = 2;
                 }
@@ -95,7 +94,6 @@ namespace SelviRa.Core
 
         private void TreeNodeMouseClick(TreeNode node)
         {
-            DataRow dr = (DataRow)node.Tag;
             DataTable childTable;
             node.Nodes.Clear();
             string[] nodeLevel = CuttingString.Instance.CuttingStr(node.FullPath, '\\');

@@ -24,18 +24,13 @@ namespace SelviRa.Core
             sb.Append("          </xs:complexType>\n");
             sb.Append("        </xs:element>\n");
 
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
 
         private string BuildEXTERNALRECORD()
         {
             DataTable dt = Persistence.GetCloumnList("EXTERNAL_RECORD");
-            StringBuilder sb = new StringBuilder();
-            sb.Append(BuildColumnElements(dt));
-            string result = sb.ToString();
-            return result;
+            return BuildColumnElements(dt);
         }
 
         private string BuildXsdEXCHANGECDNSG()
@@ -50,18 +45,13 @@ namespace SelviRa.Core
             sb.Append("          </xs:complexType>\n");
             sb.Append("        </xs:element>\n");
 
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
 
         private string BuildEXCHANGECDNSG()
         {
             DataTable dt = Persistence.GetCloumnList("EXCHANGE_CDN_SG");
-            StringBuilder sb = new StringBuilder();
-            sb.Append(BuildColumnElements(dt));
-            string result = sb.ToString();
-            return result;
+            return BuildColumnElements(dt);
         }
 
         protected override string BuildSchemaBody()
@@ -75,8 +65,7 @@ namespace SelviRa.Core
             sb.Append("      </xs:sequence>\n");
             sb.Append("    </xs:complexType>\n");
             sb.Append("  </xs:element>\n");
-            string result = sb.ToString();
-            return result;
+            return sb.ToString();
         }
     }
 }

@@ -36,7 +36,7 @@ namespace SelviRa.Logger
             {
                 if (sw != null)
                 {
-                    ((IDisposable)sw).Dispose();
+                    sw.Dispose();
                 }
             }
         }

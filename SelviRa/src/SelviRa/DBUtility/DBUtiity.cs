@@ -14,7 +14,6 @@ namespace SelviRa.DBUtility
             switch (DBEntity.CurrentDbType)
             {
                 case "Mssql":
-                    stb = new StringBuilder();
                     stb.Append(string.Format("{0}={1};", "Data Source", DBEntity.Server));
                     stb.Append(string.Format("{0}={1};", "Initial Catalog", DBEntity.CurrentDB));
                     stb.Append(string.Format("{0}={1};", "User ID", DBEntity.Uid));
@@ -23,7 +22,6 @@ namespace SelviRa.DBUtility
                     DBEntity.CurrentDbType = DbType.Mssql.ToString();
                     break;
                 case "Oracle":
-                    stb = new StringBuilder();
                     stb.Append(string.Format("{0}={1};", "Data Source", DBEntity.Server));
                     stb.Append(string.Format("{0}={1};", "user id", DBEntity.Uid));
                     stb.Append(string.Format("{0}={1};", "password", DBEntity.Password));
@@ -31,8 +29,7 @@ namespace SelviRa.DBUtility
                     DBEntity.CurrentDbType = DbType.Oracle.ToString();
                     break;
             }
-            string connstr = stb.ToString();
-            DBEntity.ConnectionString = connstr;
+            DBEntity.ConnectionString = stb.ToString();
         }
     }
 }
